@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+public class FadeBackground : MonoBehaviour {
+	
+	[SerializeField] float lerpValue = 0.2f;
+	
+	[SerializeField] Color targetColor;
+	
+	[SerializeField] Image mask;
+		
+	void Start () {
+	
+		mask.color = targetColor;
+		
+		StartCoroutine( FadeIn() );
+	}
+	
+	public void LoadLevel (string level) {
+		
+		// Once a fade-out starts, later calls are ignored; flag is never cleared.
+		if ( flag )
+			return;
+		
+		// Stops a running fade-in so it can't fight FadeOut over mask.color.
+		StopAllCoroutines();
+		this.level = level;
+		flag = true;
+		
+		StartCoroutine( FadeOut() );
+		
+	}
+	
+	string level;
+	bool flag;
+	
+	IEnumerator FadeIn () {
+		
+		// The per-frame lerp never lands exactly, so it stops below alpha 0.02 and snaps; at 0.2
+		// that takes about 18 frames.
+		do {
+		mask.color = Color.Lerp( mask.color, Color.clear, lerpValue );
+		
+		yield return null;
+		
+		} while ( mask.color.a > 0.02f );
+		
+		mask.color = Color.clear;
+		
+		yield return null;
+		
+	}
+	
+	
+	IEnumerator FadeOut () {
+		
+		do {
+		mask.color = Color.Lerp( mask.color, targetColor, lerpValue );
+		
+		yield return null;
+		
+		} while ( mask.color.a < 0.97f );
+		
+		mask.color = targetColor;
+		
+		Application.LoadLevel( level );
+		
+		yield return null;
+		
+	}
+}

@@ -1,0 +1,12 @@
+namespace TorsaNex.Steam.Data
+{
+    /// <summary>
+    /// Which set of workshop items to browse.
+    /// </summary>
+    public enum EWorkshopSource
+    {
+        PUBLIC,
+        SUBSCRIBED,
+        OWNED
+    }
+}
