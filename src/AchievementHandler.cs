@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 using Panda.Achievements;
+using Panda.Steam;
 using static AH_ActionType;
 using Steamworks;
 
@@ -134,11 +135,11 @@ public class AchievementHandler : MonoBehaviour {
 
 				for (int i = 0; i < windows.Length; i++) {
 					if (windows [i] != null) {
-						if (i < AchievementsController.Achievements.Length) {
-							int p = AchievementsController.Achievements [i].CurrentStep;
+						if (i < Panda.Achievements.AchievementsController.Achievements.Length) {
+							int p = Panda.Achievements.AchievementsController.Achievements [i].CurrentStep;
 
 
-							windows [i].SetData (AchievementsController.Achievements [i]);
+							windows [i].SetData (Panda.Achievements.AchievementsController.Achievements [i]);
 						}
 					}
 				}
@@ -150,6 +151,9 @@ public class AchievementHandler : MonoBehaviour {
 		}
 
 		//Steam Connection
+		if (SteamManager.Initialized) {
+			SteamAPI.RunCallbacks ();
+		}
 		bool bSuccess = false;
 		// Stats are requested once. Without Steam the flag is still set, so the request is not
 		// retried.
@@ -191,7 +195,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	private static void RegisterItem(Actions type) {
-		Achievement a = AchievementsController.GetByActionType (type);
+		Achievement a = Panda.Achievements.AchievementsController.GetByActionType (type);
 
 		if (a != null) {
 			a.ActionData++;
@@ -201,7 +205,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	private static void RegisterDistance(float value) {
-		Achievement a = AchievementsController.GetByActionType (AH_ActionType.Actions.millionKM);
+		Achievement a = Panda.Achievements.AchievementsController.GetByActionType (AH_ActionType.Actions.millionKM);
 
 		if (a != null) {
 			// Distance replaces the count instead of adding to it, so value must be a running
@@ -213,7 +217,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 		
 	private static void RegisterNearMiss(Actions type, float value) {
-		Achievement a = AchievementsController.GetByActionType (type);
+		Achievement a = Panda.Achievements.AchievementsController.GetByActionType (type);
 
 		if (a != null) {
 			a.ActionData++;
@@ -223,7 +227,7 @@ public class AchievementHandler : MonoBehaviour {
 	}
 
 	private static void Save() {
-		AchievementsController.SaveAll ();
+		Panda.Achievements.AchievementsController.SaveAll ();
 	}
 
 
@@ -233,7 +237,7 @@ public class AchievementHandler : MonoBehaviour {
 	/// </summary>
 	private static void CheckIfStepOccured(Achievement achievement) {
 		for (int i = 0; i < achievement.Steps.Length; i++) {
-			if (achievement.Steps [achievement.CurrentStep].Value == achievement.ActionData && (i+1) < achievement.Steps.Length
+			if (achievement.Steps [achievement.CurrentStep].Value == achievement.ActionData && (achievement.CurrentStep + 1) < achievement.Steps.Length
 				) {
 				// SetStep must run before the increment, because it reads CurrentStep to pick the
 				// Steam ID.
@@ -301,18 +305,18 @@ public class AchievementHandler : MonoBehaviour {
 				m_bStatsValid = true;
 
 				// load achievements
-				for (int a = 0; a < AchievementsController.Achievements.Length; a++) {
+				for (int a = 0; a < Panda.Achievements.AchievementsController.Achievements.Length; a++) {
 
-					for (int b = 0; b < AchievementsController.Achievements[a].Steps.Length; b++) {
-						string achievement = AchievementsController.Achievements [a].Steps [b].ID; 
+					for (int b = 0; b < Panda.Achievements.AchievementsController.Achievements[a].Steps.Length; b++) {
+						string achievement = Panda.Achievements.AchievementsController.Achievements [a].Steps [b].ID; 
 
 						bool ret = SteamUserStats.GetAchievement(achievement, out bool ac);
 						if (ret) {
-							AchievementsController.Achievements[a].Steps[b].Progressed = ac;
+							Panda.Achievements.AchievementsController.Achievements[a].Steps[b].Progressed = ac;
 							// For a = 7 this writes key "AH_STEP_1" with value 2.
 							PlayerPrefs.SetInt("AH_STEP_"+ GetAbsoluteStep(a), GetAbsoluteProg(a));
 						} else {
-							AchievementsController.Achievements[a].Steps[b].Progressed = false;
+							Panda.Achievements.AchievementsController.Achievements[a].Steps[b].Progressed = false;
 							UnityEngine.Debug.Log("ERROR ACHIEVEMENT LOAD "+achievement);
 						}
 

@@ -774,6 +774,10 @@ public class panda : MonoBehaviour {
             PlayerPrefs.SetInt("UNLOCK", 1);
         }
         hiscore.SetLevelHiscore(currentMap, points);
+        if (hiscore.HiscoreAvailable(points)) {
+            guiHandler.hiscoreWindow.points = points;
+            guiHandler.hiscoreWindow.Show();
+        }
         LogicContainer.Death(points, playTime, distance);
         // The Steam upload runs only when the Steam client is running. The failure callback is
         // empty, so failures pass silently.

@@ -57,6 +57,7 @@ namespace Panda.Steam
         /// </summary>
         public static void Init()
         {
+            SteamAPI.Init();
             OnLeaderboardScoresDownloadedCallResult = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoresDownloaded);
             OnLeaderboardScoreUploadedCallResult = new CallResult<LeaderboardScoreUploaded_t>();
             OnLeaderboardFindResultCallResult = CallResult<LeaderboardFindResult_t>.Create(OnLeaderboardFindResult);
