@@ -11,6 +11,7 @@ namespace Example
         {
             Add("entry", EntryScene.Build);
             Add("menu", MenuScene.Build);
+            Add("panda", PandaScene.Build);
             Add("hiscore", OtherScenes.Hiscore);
             Add("settings", OtherScenes.Settings);
             Add("config", OtherScenes.Config);

@@ -1,4 +1,5 @@
 // The entry scene: the entry script and the objects kept for the whole game.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Utility.DevConsole;
@@ -13,6 +14,8 @@ namespace Example
             Obj("EntryScript", typeof(Panda.EntryScript));
             Obj("AchievementHandler", typeof(AchievementHandler));
             Obj("Soundtrack", typeof(AudioSource), typeof(MusicHandler)).Get<AudioSource>().clip = new AudioClip { name = "soundtrack" };
+            Obj("SoundManager", typeof(AudioSource), typeof(SoundManager)).Get<SoundManager>().clips =
+                new[] { "powerup_time", "powerup_shield", "shield_lost", "achievement", "menu_select" }.Select(n => new AudioClip { name = n }).ToArray();
             Obj("AATManager", typeof(AATManager));
             ConsoleCanvas();
         }
