@@ -107,7 +107,7 @@ public class parallax : MonoBehaviour {
         int j = 0;
         foreach (GameObject layer in clones)
         {
-            if (constantScroll == false)
+            if (constantScroll == false && this.panda != null)
             {
                 // Targets x/30 and y/30, not the x/40 and y/40 used above.
                 offset = Vector2.Lerp(offset, new Vector2(-this.panda.transform.position.x / 30f , -this.panda.transform.position.y / 30f), 0.035f);

@@ -36,15 +36,19 @@ namespace Example
             fade.Set("mask", fade.Get<Image>()).Set("targetColor", Color.black);
 
             var menu = Obj("Menu", typeof(MenuCanvasScaler)).Get<MenuCanvasScaler>();
-            var portrait = Canvas("Portrait", menu.transform);
-            var landscape = Canvas("Landscape", menu.transform);
-            portrait.SetActive(false);
-            landscape.SetActive(false);
-            menu.portrait = portrait;
-            menu.landscape = landscape;
-            menu.landscapeSelector = Obj("LandscapeSelector", landscape.transform, new Vector3(0, 1300), typeof(RectTransform), typeof(SlidableWindow)).Get<SlidableWindow>();
-            var p = portrait.transform;
+            menu.portrait = Canvas("Portrait", menu.transform);
+            menu.landscape = Canvas("Landscape", menu.transform);
+            menu.portrait.SetActive(false);
+            menu.landscape.SetActive(false);
+            menu.portraitSelector = Content(menu.portrait.transform, menu, fade);
+            menu.landscapeSelector = Content(menu.landscape.transform, menu, fade);
+            Obj("Services", typeof(ServicesBridge), typeof(CheatCodes));
+            Popups();
+        }
 
+        // The menu's buttons, arena and panda choice and level tiles; each orientation's canvas holds its own copy.
+        static SlidableWindow Content(Transform p, MenuCanvasScaler menu, FadeBackground fade)
+        {
             var play = Button(p, "Play", () => fade.LoadLevel("panda"), 540, 700);
             Label(play.transform, "Label", "", 0, 0).gameObject.AddComponent<LocalizationText>().Set("LocalizationKey", "MAINMENU_PLAY");
             Obj("PlayGlow", play.transform, Vector3.zero, typeof(Image), typeof(FadeBySin));
@@ -57,12 +61,9 @@ namespace Example
             Button(p, "Rate", rate.OpenBrowser, 540, 100);
             Label(p, "StarCount", "", 900, 1850).gameObject.AddComponent<ShowStarCount>();
             Obj("ExitWindow", p, new Vector3(0, 1200), typeof(RectTransform), typeof(ExitWindow));
-            Obj("Services", typeof(ServicesBridge), typeof(CheatCodes));
-
             AlternativeSelector(p);
-            menu.portraitSelector = LevelTiles(p, menu, fade);
             Button(p, "OpenSelector", menu.OpenSelector, 540, 550);
-            Popups();
+            return LevelTiles(p, menu, fade);
         }
 
         static PandaAnim.PandaGFX Gfx(string name) => new PandaAnim.PandaGFX { a = Art(name + "_a"), b = Art(name + "_b") };

@@ -89,6 +89,8 @@ namespace SELLEZO.UI
         public void ResetData()
         {
             Debug.Log("RESET DATA");
+            // Stops UpdatePrefs from writing the sliders back while the menu fades in.
+            enabled = false;
 
             // Clears the level records hi_lvl_0 through hi_lvl_100, inclusive.
             for (int i = 0; i <= 100; i ++)
