@@ -114,6 +114,7 @@ public class GUIHandler : MonoBehaviour
 	
 	public void Menu()
 	{
+		Time.timeScale = 1f;
 		Application.LoadLevel( "menu" );
 	}
 	

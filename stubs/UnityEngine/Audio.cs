@@ -22,8 +22,8 @@ namespace UnityEngine
         public void Play() { isPlaying = true; time = 0; }
         public void Stop() { isPlaying = false; time = 0; }
         public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip) => isPlaying = true;
+        public void PlayOneShot(AudioClip clip, float volumeScale) => isPlaying = true;
     }
 
     public class ParticleSystem : Component
