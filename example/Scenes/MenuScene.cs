@@ -19,9 +19,7 @@ namespace Example
 
         public static void Build()
         {
-            var camera = Obj("Camera", typeof(Camera), typeof(drawGUI)).Tagged("MainCamera");
-            camera.transform.position = new Vector3(0, 0, -10);
-            camera.Get<Camera>().orthographicSize = 10;
+            MainCamera(typeof(drawGUI));
             Stars();
             Parallax();
 
@@ -31,9 +29,7 @@ namespace Example
             var planet = Sprite("Planet", null, new Vector3(-3, 6), typeof(FloatObject));
             Sprite("Moon", planet.transform, Vector3.zero, typeof(RotateAroundSin));
 
-            var fadeCanvas = Canvas("FadeCanvas");
-            var fade = Obj("FadeBackground", fadeCanvas.transform, new Vector3(540, 960), typeof(Image), typeof(FadeBackground)).Get<FadeBackground>();
-            fade.Set("mask", fade.Get<Image>()).Set("targetColor", Color.black);
+            var fade = Fade();
 
             var menu = Obj("Menu", typeof(MenuCanvasScaler)).Get<MenuCanvasScaler>();
             menu.portrait = Canvas("Portrait", menu.transform);

@@ -10,24 +10,10 @@ namespace Example
 {
     static class OtherScenes
     {
-        static GameObject Camera()
-        {
-            var camera = Obj("Camera", typeof(Camera)).Tagged("MainCamera");
-            camera.transform.position = new Vector3(0, 0, -10);
-            camera.Get<Camera>().orthographicSize = 10;
-            return camera;
-        }
-
-        static FadeBackground Fade()
-        {
-            var fade = Obj("FadeBackground", Canvas("FadeCanvas").transform, new Vector3(540, 960), typeof(Image), typeof(FadeBackground)).Get<FadeBackground>();
-            return fade.Set("mask", fade.Get<Image>()).Set("targetColor", Color.black);
-        }
-
         // Lifetime stats and the seven achievements with their progress; a description shows on hover.
         public static void Hiscore()
         {
-            Camera();
+            MainCamera();
             var fade = Fade();
             Mesh(null, "hiscoreNames", "", new Vector3(-3, 6));
             Mesh(null, "hiscoreScores", "", new Vector3(3, 6));
@@ -53,7 +39,7 @@ namespace Example
         // Volumes, input method and touch value; save, discard, reset data; resolution buttons.
         public static void Settings()
         {
-            Camera();
+            MainCamera();
             var fade = Fade();
             var canvas = Canvas("Canvas").transform;
             var multi = Obj("InputMethod", canvas, new Vector3(540, 900), typeof(RectTransform), typeof(MultiToggle)).Get<MultiToggle>();
@@ -89,7 +75,7 @@ namespace Example
         // The resolution set-up: a size to choose, "never ask again", start.
         public static void Config()
         {
-            Camera();
+            MainCamera();
             var canvas = Canvas("Canvas").transform;
             var setup = Obj("config", canvas, Vector3.zero, typeof(RectTransform), typeof(config)).Get<config>();
             setup.resDropdown = Obj("Resolution", canvas, new Vector3(540, 1200), typeof(Image), typeof(Dropdown)).Get<Dropdown>();
@@ -100,7 +86,7 @@ namespace Example
         // The credits: scrolling text, an exit button in the world, growing credit panels and drifting stars.
         public static void Credits()
         {
-            Camera();
+            MainCamera();
             var fade = Fade();
             var credits = Mesh(null, "credits", "", new Vector3(0, -8), typeof(about)).gameObject.Get<about>();
             credits.napisy = new TextAsset("Game design, code and art: the team\nMusic: the composer\nThanks for playing!") { name = "credits" };
@@ -120,7 +106,7 @@ namespace Example
         // The developer test pieces: the Steam test panel and the wheel.
         public static void Dev()
         {
-            Camera();
+            MainCamera();
             var canvas = Canvas("Canvas").transform;
             var test = Obj("test1", canvas, Vector3.zero, typeof(RectTransform), typeof(test1)).Get<test1>();
             test.Set("_BtnValueText", Label(canvas, "ValueText", "", 540, 1200)).Set("_LDText", Label(canvas, "LDText", "", 540, 1100));

@@ -20,10 +20,8 @@ namespace Example
                 Squad((RocketSquad.AvailableMaps)15, 5, 11, 5, 11) };
             Obj("LogicContainer", typeof(LogicContainer));
 
-            var camera = Obj("Camera", typeof(Camera), typeof(drawSky), typeof(CameraShake), typeof(ScreenFader), typeof(AudioSource),
-                typeof(BloomOptimized), typeof(VignetteAndChromaticAberration)).Tagged("MainCamera");
-            camera.transform.position = new Vector3(0, 0, -10);
-            camera.Get<Camera>().orthographicSize = 10;
+            var camera = MainCamera(typeof(drawSky), typeof(CameraShake), typeof(ScreenFader), typeof(AudioSource),
+                typeof(BloomOptimized), typeof(VignetteAndChromaticAberration));
             var sky = camera.Get<drawSky>();
             sky.starlet1 = SpritePrefab("starlet1").transform;
             sky.starlet2 = SpritePrefab("starlet2").transform;
