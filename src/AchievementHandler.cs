@@ -83,7 +83,9 @@ public class AchievementHandler : MonoBehaviour {
 		s_instance = this;
 		DontDestroyOnLoad (gameObject);
 
-
+		// Starts Steam here, as panda.Death does, so stats and early steps reach it.
+		if (!SteamManager.Initialized && SteamAPI.IsSteamRunning ())
+			SteamManager.Init ();
         if (SteamManager.Initialized && SteamAPI.IsSteamRunning())
         {
             string name = SteamFriends.GetPersonaName();
@@ -208,7 +210,7 @@ public class AchievementHandler : MonoBehaviour {
 		Achievement a = Panda.Achievements.AchievementsController.GetByActionType (AH_ActionType.Actions.millionKM);
 
 		if (a != null) {
-			// Distance replaces the count instead of adding to it, so value must be a running
+			// Distance replaces the count instead of adding to it, so value is the running
 			// total; the cast drops the fraction (3.9 becomes 3).
 			a.ActionData = (int) value;
 
@@ -232,12 +234,12 @@ public class AchievementHandler : MonoBehaviour {
 
 
 	/// <summary>
-	/// A step unlocks only when ActionData exactly equals the current step's Value, so a count that
-	/// jumps past it skips that step.
+	/// A step unlocks when ActionData reaches or passes the current step's Value, so a count that
+	/// jumps past several steps unlocks each of them.
 	/// </summary>
 	private static void CheckIfStepOccured(Achievement achievement) {
 		for (int i = 0; i < achievement.Steps.Length; i++) {
-			if (achievement.Steps [achievement.CurrentStep].Value == achievement.ActionData && (achievement.CurrentStep + 1) < achievement.Steps.Length
+			if (achievement.Steps [achievement.CurrentStep].Value <= achievement.ActionData && (achievement.CurrentStep + 1) < achievement.Steps.Length
 				) {
 				// SetStep must run before the increment, because it reads CurrentStep to pick the
 				// Steam ID.

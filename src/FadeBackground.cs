@@ -63,6 +63,7 @@ public class FadeBackground : MonoBehaviour {
 		
 		mask.color = targetColor;
 		
+		PlayerPrefs.SetString( "previousmap", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
 		Application.LoadLevel( level );
 		
 		yield return null;

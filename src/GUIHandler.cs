@@ -115,6 +115,7 @@ public class GUIHandler : MonoBehaviour
 	public void Menu()
 	{
 		Time.timeScale = 1f;
+		AudioListener.pause = false;
 		Application.LoadLevel( "menu" );
 	}
 	
@@ -123,9 +124,10 @@ public class GUIHandler : MonoBehaviour
 		// Retry is blocked while the name-entry window is open.
 		if ( hiscoreWindow.show ) return;
 
-		// Time scale is reset here because a retry from pause would otherwise load the scene
-		// frozen.
+		// Time scale and sound are reset here because a retry from pause would otherwise load the
+		// scene frozen and silent.
 		Time.timeScale = 1f;
+		AudioListener.pause = false;
 		exit.SetActive( false );
 		retry.SetActive( false );
 		gameOverPanel.SetActive( true );

@@ -92,7 +92,7 @@ public class LogicContainer : MonoBehaviour {
         PlayerPrefs.SetInt(SLOWMOS, PlayerPrefs.GetInt(SLOWMOS)+slowmos);
         PlayerPrefs.SetFloat(DISTANCE, PlayerPrefs.GetFloat(DISTANCE)+distance);
         PlayerPrefs.SetInt(DEATHS, PlayerPrefs.GetInt(DEATHS)+1);
-        // Distance is reported per run to the achievement handler.
-        AchievementHandler.RegisterAction(AH_ActionType.Actions.millionKM, distance);
+        // The lifetime distance is reported to the achievement handler.
+        AchievementHandler.RegisterAction(AH_ActionType.Actions.millionKM, PlayerPrefs.GetFloat(DISTANCE));
     }
 }

@@ -45,7 +45,7 @@ public class PandaDatabase : MonoBehaviour
         Debug.Log("DATABASE MAP " + currentMap);
         currentPanda = PlayerPrefs.GetInt("selectedPanda", 0);
         // Needs a "RocketSquad" object in the scene; "Parallax" may be missing.
-        GameObject.Find("RocketSquad").GetComponent<RocketSquad>().currentMap = currentMap;
+        GameObject.Find("RocketSquad").GetComponent<RocketSquad>().currentMap = (int)mapData[currentMap].portraitObstacles.GetComponent<GameMap>().map;
         if (GameObject.Find("Parallax"))
             GameObject.Find("Parallax").GetComponent<parallax>().currentMap = currentMap;
 

@@ -20,8 +20,7 @@ public class ShareButton : MonoBehaviour
     {
         // Builds the message from the current points on every call.
         shareText = "Hi there! I just scored the sick " + points + " points at Super Panda Kosmos. This game is the best - give it a try. \n";
-        // Subscribes again on each call, so repeated shares stack handlers and open the share
-        // button several times.
+        // Subscribes on each call; the handler unsubscribes once the screenshot is taken.
         VSSHARE.OnScreenshotTaken += OnScreenshotTaken;
         VSSHARE.DOTakeScreenShot();
       
@@ -39,6 +38,7 @@ public class ShareButton : MonoBehaviour
 
     void OnScreenshotTaken(Texture2D texture)
     {
+        VSSHARE.OnScreenshotTaken -= OnScreenshotTaken;
         VSSHARE.DOOpenScreenshotButton();
     }
 

@@ -60,6 +60,8 @@ public class hiscoreViewer : MonoBehaviour {
 
 		for (int i = 0; i < hiscore.hiscores.Count; i++)
 		{
+			names.text += (i + 1) + ". " + hiscore.hiscores[i].name + " \n";
+			scores.text += hiscore.hiscores[i].score + " \n";
 		}
 	}
     public void Back()

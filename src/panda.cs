@@ -959,10 +959,9 @@ public class panda : MonoBehaviour {
             pointsMod += 0.2f;
         }
 
-        // This only matches when pointsMod is a whole number. Adding 0.2 in floating point can
-        // drift, so the match and the re-arm may never come.
-        if (pointsMod % 1 == 0) {
-            double _pm = Mathf.FloorToInt(pointsMod);
+        // This only matches when pointsMod is a whole number, within the drift of adding 0.2.
+        if (Mathf.Abs(pointsMod - Mathf.Round(pointsMod)) < 0.01f) {
+            double _pm = Mathf.RoundToInt(pointsMod);
             alert.text = "COMBO X" + _pm;
             if (!IsInvoking("PointsMultiAlert")) {
                 StartCoroutine("PointsMultiAlert");

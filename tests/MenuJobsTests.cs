@@ -103,17 +103,20 @@ namespace Tests
         public void HiscoreScene_StatsAchievementsAndHoverDescription()
         {
             using var g = new Game(Eng + "i\tstat_personalbest\t1234\nf\tstat_distance\t56.7\ni\tAH_Kevlar Suit_STEP\t3\n"
-                + "i\tAH_Millionaire_STEP\t1\ni\tAH_Millionaire_ACTIONDATA\t250\n");
+                + "i\tAH_Millionaire_STEP\t1\ni\tAH_Millionaire_ACTIONDATA\t250\ni\tvar_firstrun\t1\ns\thi_1\tAce7\ni\tval_1\t1030\n");
             g.Run("frames 3", "click Hiscore", "frames 3");
             string scores = Game.Find<TextMesh>("hiscoreScores").text;
             Assert.StartsWith("1234 \n\n", scores);
-            Assert.EndsWith("56m \n\n", scores);
+            Assert.Contains("56m \n\n1030 \n0 \n", scores);
+            Assert.Contains("Distance travelled: \n\n1. Ace7 \n2.  \n", Game.Find<TextMesh>("hiscoreNames").text);
             Assert.Equal("Millionaire [2/5]", T("Achievement5/Name"));
             Assert.Equal("50 %", T("Achievement5/Percent"));
             Assert.Equal("Kevlar Suit [4/4]", T("Achievement7/Name"));
             Assert.Equal("100 %", T("Achievement7/Percent"));
             g.Run("mouse 540 1100", "frames 1");
             Assert.Equal("Fly 1000 metres", T("Description"));
+            g.Run("mouse 540 150", "frames 1");
+            Assert.Equal("", T("Description"));
             g.Run("click Back", "frames 40");
             Assert.Equal("menu", Scene());
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Panda.Achievements;
 using UnityEngine;
 using UnityEngine.UI;
@@ -98,7 +99,7 @@ namespace Tests
             Assert.Equal(gold.ToString("D4"), Round.Text("StarsCount"));
 
             var combo = GameObject.Find("combo").transform;
-            for (int i = 0; i < 150 && combo.localScale.x < 1.1f; i++) g.Run("frames 1");
+            for (int i = 0; i < 300 && combo.localScale.x < 1.1f; i++) g.Run("frames 1");
             Assert.True(combo.localScale.x > 1.1f);
             Assert.Matches(@"^\+ [1-9]\d*00$", Round.Text("combo"));
             g.Run("frames 30");
@@ -235,12 +236,14 @@ namespace Tests
             Assert.Equal("PAUSE", Round.Text("Status"));
             g.Run("click Retry", "frames 3");
             Assert.Equal(1f, Time.timeScale);
+            Assert.False(AudioListener.pause);
             Assert.NotSame(p, Game.Find<panda>("panda"));
             Assert.Equal("", Round.Text("Status"));
 
             g.Run("key Escape", "frames 1", "click Exit", "frames 3");
             Assert.Equal("menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
+            Assert.False(AudioListener.pause);
         }
 
         [Fact]
@@ -277,8 +280,11 @@ namespace Tests
         [Fact]
         public void Achievement_StepUnlockWindowSteamAndSaved()
         {
+            // A first run: Steam not started yet; the kept handler starts it.
+            Panda.Steam.SteamManager.Initialized = false;
+            Steamworks.SteamAPI.Shutdown();
             using var g = new Game(Round.Follow + "i\tAH_Kevlar Suit_ACTIONDATA\t4\n");
-            g.Run("frames 2", "click Leaderboards", "frames 2"); // the popup starts Steam
+            Assert.Contains("Received stats and achievements from Steam", g.Run("frames 2"));
             var p = Round.Play(g);
             Round.Pickup(g, p.SpawnShield, "shield", () => p.shielded);
             Assert.Equal("Kevlar Suit [1/4]", Round.Ui("AchievementUnlocked/Name"));
@@ -297,8 +303,9 @@ namespace Tests
             g.Run("frames 60");
             var s = Camera.main.WorldToScreenPoint(GameObject.Find("ShareButton").transform.position);
             Assert.DoesNotContain("VSSHARE", g.Run("mouse 100 100", "down", "frames 1", "up", "frames 1"));
-            Assert.Contains("VSSHARE: opening the share button",
-                g.Run("mouse " + (int)s.x + " " + (int)s.y, "down", "frames 1", "up", "frames 1"));
+            g.Run("mouse " + (int)s.x + " " + (int)s.y);
+            for (int press = 0; press < 2; press++)
+                Assert.Single(Regex.Matches(g.Run("down", "frames 1", "up", "frames 1"), "VSSHARE: opening the share button"));
         }
     }
 }

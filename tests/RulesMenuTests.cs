@@ -93,6 +93,16 @@ namespace Tests
             Assert.Equal(("80", "100", ".1"), (T("Music/Value"), T("Sound/Value"), T("Touch/Value")));
         }
 
+        [Fact]
+        public void SettingsDiscard_PutsTheLoadedValuesBack()
+        {
+            using var g = new Game(Eng + "f\tval_msx\t55\n");
+            g.Run("frames 3", "click SettingsButton", "frames 3", "slider Music 20", "click Follow", "frames 5", "click Discard", "frames 40");
+            Assert.Equal((55f, 3), (PlayerPrefs.GetFloat("val_msx"), PlayerPrefs.GetInt("val_input")));
+            g.Run("click SettingsButton", "frames 3");
+            Assert.Equal("55", T("Music/Value"));
+        }
+
         [Theory]
         [InlineData(39999, 499, false)]
         [InlineData(40000, 500, true)]

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -72,18 +73,90 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(0, 5, 0)]
-        [InlineData(3, 74, 3)]
-        public void AchievementStep_OnlyOnTheExactValueAndStaysOnTheLast(int step, int data, int stepAfter)
+        [InlineData(0, 2, 0, false)]
+        [InlineData(0, 7, 1, false)]
+        [InlineData(3, 74, 3, false)]
+        [InlineData(0, 4, 1, true)]
+        public void AchievementStep_WhenReachedOrPassed_StaysOnTheLast_NoSteamWhenOff(int step, int data, int stepAfter, bool steamOff)
         {
-            using var g = new Game(Round.Follow + "i\tAH_Kevlar Suit_STEP\t" + step + "\ni\tAH_Kevlar Suit_ACTIONDATA\t" + data + "\n");
+            Environment.SetEnvironmentVariable("STEAM_OFF", steamOff ? "1" : null);
+            try
+            {
+                using var g = new Game(Round.Follow + "i\tAH_Kevlar Suit_STEP\t" + step + "\ni\tAH_Kevlar Suit_ACTIONDATA\t" + data + "\n");
+                var p = Round.Play(g);
+                Round.Pickup(g, p.SpawnShield, "shield", () => p.shielded);
+                g.Run("frames 120");
+                Assert.Equal(stepAfter, PlayerPrefs.GetInt("AH_Kevlar Suit_STEP"));
+                Assert.Equal(data + 1, PlayerPrefs.GetInt("AH_Kevlar Suit_ACTIONDATA"));
+                Assert.Equal(stepAfter == step ? "" : "Kevlar Suit [" + stepAfter + "/4]", Round.Ui("AchievementUnlocked/Name"));
+                Assert.Equal(stepAfter != step && !steamOff, g.Output.Contains("Steam: achievement Kevlar_Suit_"));
+                Assert.DoesNotContain("Exception", g.Output);
+            }
+            finally { Environment.SetEnvironmentVariable("STEAM_OFF", null); }
+        }
+
+        [Fact]
+        public void DistanceAchievement_LifetimeTotalPassesSeveralStepsAtOnce()
+        {
+            using var g = new Game(Round.Follow + "f\tstat_distance\t4999\n");
+            Die(g, 0, "mouse 100 100", "frames 120");
+            Assert.Equal(2, PlayerPrefs.GetInt("AH_Forrest Gump_STEP"));
+            Assert.Equal((int)PlayerPrefs.GetFloat("stat_distance"), PlayerPrefs.GetInt("AH_Forrest Gump_ACTIONDATA"));
+            Assert.Contains("Steam: achievement Fly_Forrest_1 set", g.Output);
+            Assert.Contains("Steam: achievement Fly_Forrest_2 set", g.Output);
+            g.Run("frames 60", "click Exit", "frames 60", "click Hiscore", "frames 3");
+            Assert.Equal("Forrest Gump [3/5]", Round.Ui("Achievement4/Name"));
+        }
+
+        [Theory]
+        [InlineData(1, "mouse 0 0", "mouse 540 960")]
+        [InlineData(3, "axis Horizontal -1;axis Vertical -1", "axis Horizontal 1;axis Vertical 1")]
+        public void Borders_PandaPinnedInACornerLeavesWhenPulledAway(int method, string push, string pull)
+        {
+            using var g = new Game(Round.Follow.Replace("val_input\t1", "val_input\t" + method));
             var p = Round.Play(g);
-            Round.Pickup(g, p.SpawnShield, "shield", () => p.shielded);
-            g.Run("frames 120");
-            Assert.Equal(stepAfter, PlayerPrefs.GetInt("AH_Kevlar Suit_STEP"));
-            Assert.Equal(data + 1, PlayerPrefs.GetInt("AH_Kevlar Suit_ACTIONDATA"));
-            Assert.Equal("", Round.Ui("AchievementUnlocked/Name"));
-            Assert.DoesNotContain("Exception", g.Output);
+            g.Run(push.Split(';'));
+            g.Run("frames 600");
+            Vector3 corner = p.transform.position;
+            g.Run(pull.Split(';'));
+            g.Run("frames 60");
+            Assert.True(p.transform.position.x > corner.x + 0.3f && p.transform.position.y > corner.y + 0.3f);
+        }
+
+        [Fact]
+        public void TimedMultiplier_ComboX2AfterFiveRaisesAbove1000Points()
+        {
+            using var g = new Game(Round.Keys);
+            var p = Round.Play(g);
+            p.points = 1000;
+            for (int i = 0; i < 1800 && Round.Text("alert") != "COMBO X2"; i++) g.Run("frames 1");
+            Assert.Equal("COMBO X2", Round.Text("alert"));
+        }
+
+        [Theory]
+        [InlineData(0, RocketSquad.AvailableMaps.Classic, true)]
+        [InlineData(0, RocketSquad.AvailableMaps.DeathStar | RocketSquad.AvailableMaps.Interstellar, false)]
+        [InlineData(1, RocketSquad.AvailableMaps.Classic, false)]
+        public void RandomSquad_FiresAt80StarsOnlyOnItsArenas(int arena, RocketSquad.AvailableMaps maps, bool fires)
+        {
+            using var g = new Game(Round.Keys + "i\tselectedArena\t" + arena + "\n");
+            var p = Round.Play(g);
+            var squad = Game.Find<RocketSquad>("RocketSquad");
+            squad.squads = squad.squads.Where(s => s.maps == maps).ToArray();
+            typeof(panda).GetField("collectedStars", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(p, 80);
+            g.Run("frames 60");
+            Assert.Equal(fires, Round.Rockets().Length > 0);
+        }
+
+        [Fact]
+        public void PreviousMap_RoundFromTheMenuFadesInAfterADeath_RetryDoesNot()
+        {
+            using var g = new Game(Round.Keys + "s\tpreviousmap\tpanda\n");
+            var p = Round.Play(g);
+            Assert.True(Game.Find<FadeIn>("StarsCount").isEnabled);
+            p.BurnByALaser(p.gameObject);
+            g.Run("frames 60", "click Retry", "frames 3");
+            Assert.False(Game.Find<FadeIn>("StarsCount").isEnabled);
         }
 
         [Theory]

@@ -3,6 +3,7 @@ using System.Linq;
 using SELLEZO.UI;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Example.Build;
 
@@ -32,6 +33,9 @@ namespace Example
                 window.achievementDescription = Label(window.transform, "Percent", "", 300, -50);
                 window.achievementProgress = Label(window.transform, "Steps", "", -300, -50);
                 window.Set("_Controller", controller);
+                var exit = new EventTrigger.Entry { eventID = EventTriggerType.PointerExit };
+                exit.callback.AddListener(data => window.HideDesc());
+                window.gameObject.AddComponent<EventTrigger>().triggers.Add(exit);
             }
             Button(canvas, "Back", viewer.Back, 100, 1850);
         }

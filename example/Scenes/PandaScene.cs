@@ -17,7 +17,7 @@ namespace Example
             var squad = Obj("RocketSquad", typeof(RocketSquad)).Get<RocketSquad>();
             squad.rocket = Rocket();
             squad.squads = new[] { Squad(RocketSquad.AvailableMaps.Classic, 1, 2, 3), Squad(RocketSquad.AvailableMaps.Classic | RocketSquad.AvailableMaps.Moon, 8, 9),
-                Squad((RocketSquad.AvailableMaps)15, 5, 11, 5, 11) };
+                Squad(RocketSquad.AvailableMaps.DeathStar | RocketSquad.AvailableMaps.Interstellar, 5, 11, 5, 11) };
             Obj("LogicContainer", typeof(LogicContainer));
 
             var camera = MainCamera(typeof(drawSky), typeof(CameraShake), typeof(ScreenFader), typeof(AudioSource),

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the UI event system (selection, raycasts against UI rects, pointer hover).
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -72,5 +73,29 @@ namespace UnityEngine.EventSystems
                     (b as IPointerExitHandler)?.OnPointerExit(new PointerEventData(this) { position = mouse });
             }
         }
+    }
+
+    public enum EventTriggerType { PointerEnter, PointerExit }
+
+    // Calls the listeners of each entry whose pointer event it receives, as a scene wires them.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        void Fire(EventTriggerType id, BaseEventData data)
+        {
+            foreach (var entry in triggers) if (entry.eventID == id) entry.callback.Invoke(data);
+        }
+
+        public void OnPointerEnter(PointerEventData eventData) => Fire(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Fire(EventTriggerType.PointerExit, eventData);
     }
 }

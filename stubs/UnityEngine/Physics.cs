@@ -11,6 +11,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         RigidbodyType2D type;
+        Vector2 added;
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
         public float mass { get; set; } = 1;
@@ -23,13 +24,16 @@ namespace UnityEngine
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            if (type == RigidbodyType2D.Dynamic) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+            // Like the engine, added forces wait for the body's next physics step.
+            if (type == RigidbodyType2D.Dynamic) added += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
         }
-        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
+        public void Sleep() { velocity = added = Vector2.zero; angularVelocity = 0; }
 
         internal void Move(float dt)
         {
             if (type == RigidbodyType2D.Static) return;
+            velocity += added;
+            added = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
             if (angularVelocity != 0) transform.Rotate(0, 0, angularVelocity * dt);
             if (type == RigidbodyType2D.Dynamic) velocity *= 1 / (1 + drag * dt);

@@ -75,13 +75,15 @@ namespace SELLEZO.UI
         {
             UpdatePrefs();
             PlayerPrefs.Save();
-            // Save and Discard both go back to the menu; Discard leaves the last UpdatePrefs
-            // values in PlayerPrefs without flushing them.
+            // Save and Discard both go back to the menu; Discard puts the loaded values back in
+            // PlayerPrefs without flushing them.
             fadeBackground.LoadLevel("menu");
         }
 
         public void Discard()
         {           
+            Reset();
+            UpdatePrefs();
             fadeBackground.LoadLevel("menu");
 
         }
