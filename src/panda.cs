@@ -733,7 +733,7 @@ public class panda : MonoBehaviour {
             meteoriteNumber++;
         }
         var meteoriteGO = Instantiate(meteorite, new Vector3(99f, 99f, 0f), Quaternion.identity);
-        this._meteoriteScript.meteoriteNumber = meteoriteNumber;
+        meteoriteGO.GetComponent<meteorite>().meteoriteNumber = meteoriteNumber;
     }
     private void Death() {
 

@@ -128,6 +128,8 @@ namespace Tests
             g.Run("frames 2");
             var meteorite = GameObject.Find("meteorite");
             Assert.Equal("enemy", meteorite.tag);
+            Assert.Equal(1, meteorite.GetComponent<meteorite>().meteoriteNumber);
+            Assert.Equal((2f + 1) * 0.5f, meteorite.GetComponent<meteorite>().speed);
             Assert.Equal("3", GameObject.Find("meteoriteLabel(Clone)").GetComponent<TextMesh>().text);
         }
 
