@@ -235,11 +235,12 @@ public class AchievementHandler : MonoBehaviour {
 
 	/// <summary>
 	/// A step unlocks when ActionData reaches or passes the current step's Value, so a count that
-	/// jumps past several steps unlocks each of them.
+	/// jumps past several steps unlocks each of them. After the last step CurrentStep equals
+	/// Steps.Length.
 	/// </summary>
 	private static void CheckIfStepOccured(Achievement achievement) {
 		for (int i = 0; i < achievement.Steps.Length; i++) {
-			if (achievement.Steps [achievement.CurrentStep].Value <= achievement.ActionData && (achievement.CurrentStep + 1) < achievement.Steps.Length
+			if (achievement.CurrentStep < achievement.Steps.Length && achievement.Steps [achievement.CurrentStep].Value <= achievement.ActionData
 				) {
 				// SetStep must run before the increment, because it reads CurrentStep to pick the
 				// Steam ID.
@@ -315,8 +316,10 @@ public class AchievementHandler : MonoBehaviour {
 						bool ret = SteamUserStats.GetAchievement(achievement, out bool ac);
 						if (ret) {
 							Panda.Achievements.AchievementsController.Achievements[a].Steps[b].Progressed = ac;
-							// For a = 7 this writes key "AH_STEP_1" with value 2.
-							PlayerPrefs.SetInt("AH_STEP_"+ GetAbsoluteStep(a), GetAbsoluteProg(a));
+							// An unlocked step b of achievement a is index a * 5 + b: a = 1, b = 2 writes
+							// key "AH_STEP_1" with value 2.
+							if (ac)
+								PlayerPrefs.SetInt("AH_STEP_"+ GetAbsoluteStep(a * 5 + b), GetAbsoluteProg(a * 5 + b));
 						} else {
 							Panda.Achievements.AchievementsController.Achievements[a].Steps[b].Progressed = false;
 							UnityEngine.Debug.Log("ERROR ACHIEVEMENT LOAD "+achievement);

@@ -36,15 +36,16 @@ public class AchievementWindow : MonoBehaviour, IPointerEnterHandler
 
     public void SetData(Achievement achievement)
     {
-        // CurrentStep must be a valid index into Steps. The "AD_"/"AN_" keys must exist in the
-        // localization values.
-        _Description = LocalizationController.Values["AD_" + achievement.Steps[achievement.CurrentStep].ID];
-        int currentStep = achievement.CurrentStep + 1;
+        // A finished achievement (CurrentStep past the last step) shows its last step. The
+        // "AD_"/"AN_" keys must exist in the localization values.
+        int step = Mathf.Min(achievement.CurrentStep, achievement.Steps.Length - 1);
+        _Description = LocalizationController.Values["AD_" + achievement.Steps[step].ID];
+        int currentStep = step + 1;
         int maxStep = achievement.Steps.Length;
         float progressSlider = 1;
         // The last step always shows a full bar. Otherwise, ActionData 30 of Value 120 gives 0.25.
-        if(achievement.CurrentStep != achievement.Steps.Length-1)
-            progressSlider = (float)achievement.ActionData / (float)achievement.Steps[achievement.CurrentStep].Value;
+        if(step != achievement.Steps.Length-1)
+            progressSlider = (float)achievement.ActionData / (float)achievement.Steps[step].Value;
 
 
         progressionSlider.value = progressSlider;

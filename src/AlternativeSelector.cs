@@ -164,7 +164,7 @@ public class AlternativeSelector : MonoBehaviour {
 
     IEnumerator Slide()
     {
-        while(Mathf.Abs(levelProgressSlider.value - arenaEntries[selectedArena].minimumPoints) > 5)
+        while(Mathf.Abs(levelProgressSlider.value * arenaEntries[selectedArena].minimumPoints - hiscoreOnLevel) > 5)
         {
             // The target fraction is hiscore / minimumPoints. For 300 of 1000 that is 0.3. The
             // slider eases 25% of the way each frame.

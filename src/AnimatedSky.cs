@@ -66,6 +66,7 @@ public class AnimatedSky : MonoBehaviour
 			// Stopping by name stops every ShootingStar coroutine on this component, not only the
 			// one driving this star.
 			StopCoroutine("ShootingStar");
+			Destroy(star.GetComponent<Renderer>().material);
 			Destroy(star.gameObject);
 		}
 

@@ -21,6 +21,6 @@ public class FloatObject : MonoBehaviour
 	{
 		
 		// x moves with period 2π seconds and y at half that speed, each within ±0.2 units.
-		transform.position = new Vector2( initialPos.x + Mathf.Sin( Time.time + seed ) * ( 0.2f ), initialPos.y + Mathf.Sin( ( seed + Time.time ) / 2 ) * ( 0.2f ) );
+		transform.position = new Vector3( initialPos.x + Mathf.Sin( Time.time + seed ) * ( 0.2f ), initialPos.y + Mathf.Sin( ( seed + Time.time ) / 2 ) * ( 0.2f ), initialPos.z );
 	}
 }

@@ -20,9 +20,8 @@ public class MultiToggle : MonoBehaviour
             Debug.Log("No sliders attached!");
             Destroy(gameObject);
         }
-        // Start overwrites any choice that SettingsWindow.Reset set earlier, unless Reset runs
-        // after this.
-        choice = 4;
+        // Keeps any choice that SettingsWindow.Reset set earlier, without the selection sound.
+        previousChoice = choice;
     }
 
     // Update is called once per frame

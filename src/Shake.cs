@@ -22,12 +22,14 @@ public class Shake : MonoBehaviour {
 
         if (counter < 0.25f && isShaking)
         {
-            // Amplitude is (0.25 - counter) * 100; at the end the object is not put back at
+            // Amplitude is (0.25 - counter) * 100; at the end the object is put back at
             // initialPos.
             transform.position = initialPos + new Vector3(Mathf.Sin(Time.time * 100f) * (0.25f - counter ) * 100, 0,0);
         }
         else
         {
+            if (isShaking)
+                transform.position = initialPos;
             isShaking = false;           
         }
 	}

@@ -43,7 +43,7 @@ public class SlidableWindow : MonoBehaviour {
 	void CheckIfTouchedOutside(){
 		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButton(0)){
 			PointerEventData pointerEventData = new PointerEventData(EventSystem.current);
-			pointerEventData.position = Input.GetTouch(0).position;
+			pointerEventData.position = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 			List <RaycastResult> raycastResultList = new List <RaycastResult>();
 			EventSystem.current.RaycastAll(pointerEventData, raycastResultList);
 			int rayCastResultCount = raycastResultList.Count;

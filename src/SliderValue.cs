@@ -15,8 +15,8 @@ public class SliderValue : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Shows at most two decimals and no leading zero: 0.5 shows as ".5".
-        _text.text = _slider.value.ToString("#.##");
+        // Shows at most two decimals and no leading zero: 0.5 shows as ".5", and 0 as "0".
+        _text.text = _slider.value.ToString("#.##;-#.##;0");
 		}
 
 

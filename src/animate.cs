@@ -50,7 +50,7 @@ public class animate : MonoBehaviour {
             // Grows toward 4 by 20% per frame, then shrinks back toward 3.5.
             transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one * 4f, 0.2f);
             yield return null;
-        } while(transform.localScale.x < 4f);
+        } while(transform.localScale.x < 3.95f);
 
         do {
             transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one * 3.5f, 0.2f);

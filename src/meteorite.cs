@@ -41,6 +41,7 @@ public class meteorite : MonoBehaviour
 		slowmo = GameObject.Find("slowmo").GetComponent<slowmo>();
 		if(GameObject.Find("panda") == false){
 			Destroy(gameObject);
+			return;
 		}
 		int currentMap = GameObject.Find("PandaDatabase").GetComponent<PandaDatabase>().currentMap;
 		// Maps are grouped in fives, so map 7 gives 1 and speedMod 0.65. Groups past 3 keep the

@@ -384,9 +384,10 @@ public class panda : MonoBehaviour {
         }
         if (doDestroy) {
             // The counter is reached through a scene lookup of the "panda" object, not through
-            // this instance. It drops even when GameOver is then absorbed by a shield or by
-            // godModeTimer.
-            GameObject.Find("panda").GetComponent<panda>().rocketsOnLevel--;
+            // this instance. Only a rocket lowers it, even when GameOver is then absorbed by a
+            // shield or by godModeTimer.
+            if (col.collider.name.StartsWith("rocket"))
+                GameObject.Find("panda").GetComponent<panda>().rocketsOnLevel--;
             Debug.Log("incoming death caused by " + col.collider.name + " with tag " + col.collider.tag + " at " + startTime);
             GameOver(col);
         }
@@ -546,11 +547,11 @@ public class panda : MonoBehaviour {
                 || _collider.OverlapPoint(new Vector3(rndX, rndY - 1))) {
                     doOverlap = true;
 
-                    // These values are raw screen pixels, and the do-loop converts them again
-                    // before testing. If an overlap happens on the final attempt, the loop exits
-                    // and these pixel values are what gets returned.
-                    rndX = RandomPosX();
-                    rndY = RandomPosY();
+                    // A new random point, in world units like the one tested. If an overlap happens
+                    // on the final attempt, the loop exits and this point is what gets returned.
+                    var _q = Camera.main.ScreenToWorldPoint(new Vector2(RandomPosX(), RandomPosY()));
+                    rndX = _q.x;
+                    rndY = _q.y;
                 }
             }
             Debug.Log("overlap overflow" + overlapOverflow + "at " + rndX + " : " + rndY);
@@ -754,9 +755,9 @@ public class panda : MonoBehaviour {
         SaveStarsCount();
         Debug.Log("CURRENT MAP C " + currentMap);
         // overLevels[n + 1] is the score that unlocks map n + 1; reaching map 1 takes 40000.
-        // currentMap must stay at 18 or below, or the index overruns the array.
+        // The last map, 19, has no next map to unlock.
         int[] overLevels = { 0, 40000, 45000, 50000, 55000, 60000, 65000, 70000, 75000, 80000, 85000, 90000, 95000, 100000, 105000, 110000, 115000, 120000, 125000, 130000 };
-        int targetLevel = overLevels[currentMap + 1];
+        int targetLevel = currentMap + 1 < overLevels.Length ? overLevels[currentMap + 1] : int.MaxValue;
         // The unlock fires only when this run beats the threshold and the stored "hi_lvl_" score
         // for the map is still below it, so each map unlocks only once.
         if (targetLevel < points
@@ -1064,8 +1065,8 @@ public class panda : MonoBehaviour {
     }
 
     public void RemoveStarAtPosition(Vector3 starPosition) {
-        int c_row = Mathf.FloorToInt((starPosition.x - this.bottomLeft.x) / 0.8f);
-        int c_column = Mathf.FloorToInt((starPosition.y - this.bottomLeft.y) / 0.8f);
+        int c_row = Mathf.RoundToInt((starPosition.x - this.bottomLeft.x) / 0.8f);
+        int c_column = Mathf.RoundToInt((starPosition.y - this.bottomLeft.y) / 0.8f);
         // The star's world position is mapped back to its grid cell. A star whose centre sits
         // outside the grid throws here.
         this.isStarPosition[c_row, c_column] = true;

@@ -47,7 +47,7 @@ public class parallax : MonoBehaviour {
         else
         {
             // Seeds the texture offset from the panda position scaled down by 40.
-            offset = new Vector2(-this.panda.transform.position.y / 40f, -this.panda.transform.position.x / 40f);
+            offset = new Vector2(-this.panda.transform.position.x / 40f, -this.panda.transform.position.y / 40f);
      
 
         }

@@ -102,7 +102,7 @@ namespace Tests
         [Fact]
         public void HiscoreScene_StatsAchievementsAndHoverDescription()
         {
-            using var g = new Game(Eng + "i\tstat_personalbest\t1234\nf\tstat_distance\t56.7\ni\tAH_Kevlar Suit_STEP\t3\n"
+            using var g = new Game(Eng + "i\tstat_personalbest\t1234\nf\tstat_distance\t56.7\ni\tAH_Kevlar Suit_STEP\t3\ni\tAH_Rocket Harnessing_STEP\t5\n"
                 + "i\tAH_Millionaire_STEP\t1\ni\tAH_Millionaire_ACTIONDATA\t250\ni\tvar_firstrun\t1\ns\thi_1\tAce7\ni\tval_1\t1030\n");
             g.Run("frames 3", "click Hiscore", "frames 3");
             string scores = Game.Find<TextMesh>("hiscoreScores").text;
@@ -113,6 +113,8 @@ namespace Tests
             Assert.Equal("50 %", T("Achievement5/Percent"));
             Assert.Equal("Kevlar Suit [4/4]", T("Achievement7/Name"));
             Assert.Equal("100 %", T("Achievement7/Percent"));
+            Assert.Equal("Rocket Harnessing [5/5]", T("Achievement1/Name"));
+            Assert.Equal("100 %", T("Achievement1/Percent"));
             g.Run("mouse 540 1100", "frames 1");
             Assert.Equal("Fly 1000 metres", T("Description"));
             g.Run("mouse 540 150", "frames 1");
@@ -138,8 +140,10 @@ namespace Tests
         [Fact]
         public void Settings_VolumesInputTouchAndResolution_SavedOnSave()
         {
-            using var g = new Game(Eng);
+            using var g = new Game(Eng + "i\tval_input\t2\n");
             g.Run("frames 3", "click SettingsButton", "frames 3");
+            Assert.True(Game.Find<Toggle>("Classic").isOn);
+            Assert.False(Game.Find<AudioSource>("SoundManager").isPlaying);
             var mixer = Game.Find<SettingsWindow>("SettingsWindow").mixer;
             g.Run("slider Music 10", "slider Sound 250", "click Follow", "slider Touch 0.5", "frames 5");
             mixer.GetFloat("msxVol", out float music);
@@ -220,6 +224,7 @@ namespace Tests
             Assert.Equal(Color.clear, Game.Find<Image>("FadeBackground").color);
             Assert.InRange((planet.position - new Vector3(-3, 6)).magnitude, 0.001f, 0.3f);
             Assert.Equal(1f, (moon.position - planet.position).magnitude, 3);
+            Assert.Equal(Vector3.one * 3.5f, GameObject.Find("panda").transform.localScale);
             Assert.Contains("Scene changed", g.Run("load hiscore", "frames 2"));
             Assert.Same(layer, GameObject.Find("Parallax"));
             Assert.NotEqual(turned, layer.transform.rotation);

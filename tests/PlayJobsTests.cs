@@ -282,11 +282,14 @@ namespace Tests
         [Fact]
         public void Achievement_StepUnlockWindowSteamAndSaved()
         {
-            // A first run: Steam not started yet; the kept handler starts it.
+            // A first run: Steam not started yet; the kept handler starts it. Steam holds the third satellite step.
+            Steamworks.SteamAPI.Init();
+            Steamworks.SteamUserStats.SetAchievement("Satellite_Hacking_3");
             Panda.Steam.SteamManager.Initialized = false;
             Steamworks.SteamAPI.Shutdown();
             using var g = new Game(Round.Follow + "i\tAH_Kevlar Suit_ACTIONDATA\t4\n");
             Assert.Contains("Received stats and achievements from Steam", g.Run("frames 2"));
+            Assert.Equal(2, PlayerPrefs.GetInt("AH_STEP_1"));
             var p = Round.Play(g);
             Round.Pickup(g, p.SpawnShield, "shield", () => p.shielded);
             Assert.Equal("Kevlar Suit [1/4]", Round.Ui("AchievementUnlocked/Name"));

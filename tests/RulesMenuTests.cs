@@ -19,6 +19,10 @@ namespace Tests
                 g.Run("frames 3", "click NextPanda");
                 Assert.Equal("{!}", T("Play/Label"));
                 Assert.Equal("Need 400 stars", T("EarnMore"));
+                g.Run("click Language");
+                Game.Find<Panda.GUI.SelectLanguagePopup>("SelectLanguagePopup").SelectLanguage("XX");
+                Assert.Equal("TST", PlayerPrefs.GetString("Language"));
+                Assert.Equal("Need 400 stars", T("EarnMore"));
                 g.Run("click Language", "click ENG");
                 Assert.Equal("PLAY", T("Play/Label"));
             }

@@ -75,9 +75,10 @@ namespace Tests
         [Theory]
         [InlineData(0, 2, 0, false)]
         [InlineData(0, 7, 1, false)]
-        [InlineData(3, 74, 3, false)]
+        [InlineData(3, 74, 4, false)]
+        [InlineData(4, 80, 4, false)]
         [InlineData(0, 4, 1, true)]
-        public void AchievementStep_WhenReachedOrPassed_StaysOnTheLast_NoSteamWhenOff(int step, int data, int stepAfter, bool steamOff)
+        public void AchievementStep_WhenReachedOrPassed_LastOnceThenDone_NoSteamWhenOff(int step, int data, int stepAfter, bool steamOff)
         {
             Environment.SetEnvironmentVariable("STEAM_OFF", steamOff ? "1" : null);
             try

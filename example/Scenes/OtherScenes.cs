@@ -46,6 +46,8 @@ namespace Example
             MainCamera();
             var fade = Fade();
             var canvas = Canvas("Canvas").transform;
+            // The window starts first, so its Reset sets the toggle's choice before the toggle starts.
+            var window = Obj("SettingsWindow", canvas, Vector3.zero, typeof(RectTransform), typeof(SettingsWindow)).Get<SettingsWindow>();
             var multi = Obj("InputMethod", canvas, new Vector3(540, 900), typeof(RectTransform), typeof(MultiToggle)).Get<MultiToggle>();
             multi.toggles = new[] { "Joystick", "Follow", "Classic", "Keys" }.Select((name, i) =>
             {
@@ -53,7 +55,6 @@ namespace Example
                 toggle.onValueChanged.AddListener(on => { if (on) multi.SetToggle(i); });
                 return toggle.gameObject;
             }).ToArray();
-            var window = Obj("SettingsWindow", canvas, Vector3.zero, typeof(RectTransform), typeof(SettingsWindow)).Get<SettingsWindow>();
             window.isVisible = true;
             window.mixer = new AudioMixer { name = "Mixer" };
             window._msxSlider = ValueSlider(window.transform, "Music", 0, 100, 1500);

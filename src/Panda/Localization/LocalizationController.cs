@@ -36,13 +36,14 @@ namespace Panda.Localization
 
         public static void SetLocalization(string code)
         {
-            PlayerPrefs.SetString("Language", code);
-            TextAsset asset = Resources.Load("Localizations\\" + code) as TextAsset;
-            Debug.Log(asset.text);
+            TextAsset asset = Resources.Load("Localizations/" + code) as TextAsset;
             if (asset == null)
             {
                 Debug.Log("NULL!!");
+                return;
             }
+            PlayerPrefs.SetString("Language", code);
+            Debug.Log(asset.text);
             // Each line is "KEY#Text". Empty lines are skipped. Text after a second '#' is
             // dropped, a duplicate key makes Dictionary.Add throw, and a line with no '#' throws.
             string[] lines = asset.text.Split(new string[] { "\r\n", "\r", "\n" }, System.StringSplitOptions.None);

@@ -97,10 +97,11 @@ namespace Panda.Steam
 
         public static void DownloadLeaderboardEntries(UnityAction<string> onDownloadLeaderboardEntries)
         {
+            OnDownloadLeaderboard = (entries, status) => onDownloadLeaderboardEntries(entries);
             CSteamID[] array = new CSteamID[] { SteamUser.GetSteamID() };
             SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntriesForUsers(m_SteamLeaderboard, array, array.Length);
             // With no handler passed, the result goes through the handler bound in Init and
-            // reaches the last stored download callback.
+            // reaches the callback stored above.
             OnLeaderboardScoresDownloadedCallResult.Set(hSteamAPICall, null);
         }
 
@@ -130,7 +131,8 @@ namespace Panda.Steam
             // An IO failure is reported to the caller as ("", false).
             if (bIOFailure)
             {
-                OnDownloadLeaderboard("", false);
+                if (OnDownloadLeaderboard != null)
+                    OnDownloadLeaderboard("", false);
                 return;            
             }
             // Entries are read in rank order and joined as "name#score;" with a trailing ';', the

@@ -381,7 +381,7 @@ namespace Utility.DevConsole
             Text line = null;
             // Ring buffer. Once _LinesLimit lines exist, the oldest object is reused and moved to
             // the end. With a limit of 32, the 33rd line reuses the first.
-            if (_Lines.Count == _LinesLimit)
+            if (_Lines.Count >= _LinesLimit)
             {
                 line = _Lines.Dequeue();
                 line.transform.SetAsLastSibling();
@@ -480,7 +480,8 @@ namespace Utility.DevConsole
                 else
                 {
                     AddLine(_FontSettings.ErrorColor, "Invalid arguments for command: [{0}]", foundCommand.Name);
-                    FindCommand("help").Execute(foundCommand.Name);
+                    if (HasCommand("help"))
+                        FindCommand("help").Execute(foundCommand.Name);
                 }
             }
             else
