@@ -45,7 +45,7 @@ public class AchievementWindow : MonoBehaviour, IPointerEnterHandler
         float progressSlider = 1;
         // The last step always shows a full bar. Otherwise, ActionData 30 of Value 120 gives 0.25.
         if(step != achievement.Steps.Length-1)
-            progressSlider = (float)achievement.ActionData / (float)achievement.Steps[step].Value;
+            progressSlider = (float)achievement.ActionData / achievement.Steps[step].Value;
 
 
         progressionSlider.value = progressSlider;

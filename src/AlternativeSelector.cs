@@ -145,7 +145,7 @@ public class AlternativeSelector : MonoBehaviour {
             arenaLock.SetActive(true);
             isArenaValid = false;
             arenaLockText.text = "EARN \n" + arenaEntries[selectedArena].minimumPoints + " pts \n on prev";
-            ((RectTransform)levelProgressSlider.transform).gameObject.SetActive(true);
+            levelProgressSlider.transform.gameObject.SetActive(true);
             // This also stops the button flash and any earlier slide.
             StopAllCoroutines();
             StartCoroutine(Slide());
@@ -156,7 +156,7 @@ public class AlternativeSelector : MonoBehaviour {
             isArenaValid = true;
             arenaLockText.text = string.Empty;
             arenaLock.SetActive(false);
-                ((RectTransform)levelProgressSlider.transform).gameObject.SetActive(false);
+                levelProgressSlider.transform.gameObject.SetActive(false);
             
         }
         SaveData();
@@ -170,7 +170,7 @@ public class AlternativeSelector : MonoBehaviour {
             // slider eases 25% of the way each frame.
             levelProgressSlider.value = Mathf.Lerp(
                 levelProgressSlider.value,
-                1 - ((float)((arenaEntries[selectedArena].minimumPoints - hiscoreOnLevel))/((float)arenaEntries[selectedArena].minimumPoints)),
+                1 - (float)(arenaEntries[selectedArena].minimumPoints - hiscoreOnLevel) / arenaEntries[selectedArena].minimumPoints,
                 0.25f
             );
             yield return new WaitForEndOfFrame();

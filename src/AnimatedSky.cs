@@ -103,7 +103,7 @@ public class AnimatedSky : MonoBehaviour
 		{
 			// Spawns beyond the right edge, between 1 and 1.5 screen widths.
 			x = Random.Range(1, 1.5f) * Screen.width;
-			y = Random.Range(0f, (float)Screen.height);
+			y = Random.Range(0f, Screen.height);
 			angle = Random.Range(0f, 180f);
 		}
 
@@ -114,16 +114,16 @@ public class AnimatedSky : MonoBehaviour
 		switch (rnd)
 		{
 			case 1:
-			_star = (GameObject)Instantiate(starlet1, startPos, Quaternion.Euler(0, 0, angle));
+			_star = Instantiate(starlet1, startPos, Quaternion.Euler(0, 0, angle));
 			break;
 			case 2:
-			_star = (GameObject)Instantiate(starlet2, startPos, Quaternion.Euler(0, 0, angle));
+			_star = Instantiate(starlet2, startPos, Quaternion.Euler(0, 0, angle));
 			break;
 			case 3:
-			_star = (GameObject)Instantiate(starlet3, startPos, Quaternion.Euler(0, 0, angle));
+			_star = Instantiate(starlet3, startPos, Quaternion.Euler(0, 0, angle));
 			break;
 			case 4:
-			_star = (GameObject)Instantiate(starlet4, startPos, Quaternion.Euler(0, 0, angle));
+			_star = Instantiate(starlet4, startPos, Quaternion.Euler(0, 0, angle));
 			break;
 		}
 		_star.tag = "starlet1";

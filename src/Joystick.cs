@@ -228,7 +228,7 @@ public class joystick : MonoBehaviour {
 	}
 
 	void CheckBorders() {
-		Vector3 pandaVelocityTemp = (Vector3)panda.GetComponent<Rigidbody2D> ().velocity;
+		Vector3 pandaVelocityTemp = panda.GetComponent<Rigidbody2D> ().velocity;
 		if (panda.transform.position.x < leftBottom.x) {
             // Hitting an edge reverses the velocity across it and divides it by 4, then pins the
             // panda on the edge.

@@ -55,7 +55,7 @@ public class meteorite : MonoBehaviour
 		}
 		shootTimeCounter = meteorite.shootTime;
 
-		shootTimeLabel = (GameObject) Instantiate(shootTimeLabelTemplate, new Vector3(0,0,0.1f), Quaternion.identity);
+		shootTimeLabel = Instantiate(shootTimeLabelTemplate, new Vector3(0,0,0.1f), Quaternion.identity);
 
 		// The integer Range excludes its upper bound, so this picks corner 1 or 2 only.
 		startCorner = Random.Range(1,3);

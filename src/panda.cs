@@ -112,7 +112,7 @@ public class panda : MonoBehaviour {
         // The level tier is currentMap / 5, so maps 0-4 are tier 0, 5-9 tier 1 and so on. Maps 20
         // and above match no case and keep meteoriteSpawnDelay at its field default of 60 and
         // maxLevelRockets at 0, which blocks rocket spawning entirely.
-        switch((int)Mathf.Floor((float)currentMap/5f)) {
+        switch((int)Mathf.Floor(currentMap/5f)) {
             case 0:
                 meteoriteSpawnDelay = 100;
                 maxLevelRockets = 3;
@@ -174,7 +174,7 @@ public class panda : MonoBehaviour {
         // and up to 88% of screen height. "rows" counts cells along x and "columns" along y, so
         // isStarPosition is indexed [x cell, y cell]. For a 16-unit wide box that gives ceil(16 /
         // 0.8) = 20 rows.
-        topRight = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width - 20, Screen.height * 0.88f, 0f));
+        topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 20, Screen.height * 0.88f, 0f));
         rows = Mathf.CeilToInt((topRight.x - bottomLeft.x) / 0.8f);
         columns = Mathf.CeilToInt((topRight.y - bottomLeft.y) / 0.8f);
         isStarPosition = new bool[rows, columns];
@@ -245,7 +245,7 @@ public class panda : MonoBehaviour {
         if (secondCounter >= 1 && points >= 1000) {
             points += (int)(10 * lifeTime);
             secondCounter = 0;
-            points = ((int)(points / 10) * 10);
+            points = points / 10 * 10;
             score.text = String.Format("{0:D6}", points);
             lifeTime += 0.05f;
         }
@@ -470,7 +470,7 @@ public class panda : MonoBehaviour {
         // The star score is 100 × pointsMod rounded down to tens. Example: pointsMod 1.2 gives
         // 120; pointsMod 1.25 gives (int)12.5 × 10 = 120.
         points += (int)(100 * pointsMod / 10) * 10;
-        points = ((int)(points / 10) * 10);
+        points = points / 10 * 10;
         score.text = String.Format("{0:D6}", points);
         starsLeft -= 1;
         // Meteorites spawn every meteoriteSpawnDelay stars. While a satellite is active, the
@@ -823,7 +823,7 @@ public class panda : MonoBehaviour {
         // The body is kept static while it slides up from y = -12 at 8 units/s until it passes y =
         // -1, which takes about 1.4 s. Its tag stays "frozen" until then.
         GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
-        transform.position = new Vector3(transform.position.x, -(12), transform.position.z);
+        transform.position = new Vector3(transform.position.x, -12, transform.position.z);
         GetComponent<SpriteRenderer>().color = Color.white;
         do {
             transform.Translate(Vector3.up * Time.deltaTime * 8f);
@@ -932,7 +932,7 @@ public class panda : MonoBehaviour {
         bool isNotFinishedYet = true;
         comboAlertColor = comboAlert.GetComponent<Renderer>().material.color;
         float st = Time.time;
-        comboAlert.text = "+ " + ((int)(comboPoints / 10) * 10);
+        comboAlert.text = "+ " + (comboPoints / 10 * 10);
         isCombo = false;
         comboPoints = 0;
         comboAlert.GetComponent<AnimateText>().StartAnim();
@@ -1055,7 +1055,7 @@ public class panda : MonoBehaviour {
                 var sr = newStar.GetComponent<SpriteRenderer>();
                 sr.sortingOrder++;
             }
-            this._lastStar = new Vector2((float)row, (float)column);
+            this._lastStar = new Vector2(row, column);
             m_s_starsCounter++;
             this.isStarPosition[row, column] = false;
         } else {

@@ -65,7 +65,7 @@ public class rocket : MonoBehaviour {
         
         slowmo = GameObject.Find("slowmo").GetComponent<slowmo>();
         // For 1080x1920 this gives 1 / (1 + 1) = 0.5.
-        resize = ((float)Screen.width / (float)referenceWidth)/(1+((float)Screen.height/ (float)(referenceHeight)));
+        resize = ((float)Screen.width / referenceWidth)/(1+((float)Screen.height/ referenceHeight));
 		if(resize < 0.5f)	rocketWidth = 75;
 		// Whatever the branch above sets, rocketWidth ends up 20.
 		rocketWidth = 20;
@@ -89,7 +89,7 @@ public class rocket : MonoBehaviour {
         Vector2 randomShift = Vector2.zero;
         // Takes the cosine of the height/width ratio, not an arctangent, then halves it; for
         // 1920x1080 the ratio 1.78 gives cos about -0.21, so roughly -6 degrees.
-        float angleOfDiagonal = Mathf.Cos(((float)Screen.height / (float)Screen.width)) * Mathf.Rad2Deg;
+        float angleOfDiagonal = Mathf.Cos((float)Screen.height / Screen.width) * Mathf.Rad2Deg;
         angleOfDiagonal *= 0.5f;
         int additionalHeight = 0;
         
@@ -213,7 +213,7 @@ public class rocket : MonoBehaviour {
     
     public void InitRocket(Vector2 previousRocket, int overrideInitTest) {
 
-        resize = ((float)Screen.width / (float)referenceWidth) / (1 + ((float)Screen.height / (float)(referenceHeight)));
+        resize = ((float)Screen.width / referenceWidth) / (1 + ((float)Screen.height / referenceHeight));
 		if(resize < 0.5f)	rocketWidth = 40;
 		rocketWidth = 20;
         slowmo = GameObject.Find("slowmo").GetComponent<slowmo>();
@@ -244,7 +244,7 @@ public class rocket : MonoBehaviour {
             safetyValve++;
             
             _startPoint = Random.Range(1, 13);
-            float angleOfDiagonal = Mathf.Cos(((float)Screen.height / (float)Screen.width)) * Mathf.Rad2Deg;
+            float angleOfDiagonal = Mathf.Cos((float)Screen.height / Screen.width) * Mathf.Rad2Deg;
             angleOfDiagonal *= 0.5f;
             // Any value other than -1 forces a fixed start point, making every retry give the same
             // position.

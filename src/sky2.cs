@@ -61,8 +61,8 @@ public class sky2 : MonoBehaviour
             // width minus 1 pixels.
             ww = UnityEngine.Random.Range(0, Screen.width);
             hh = UnityEngine.Random.Range(0, Screen.height);
-            sky[ii] = Instantiate(starlet1, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity) as Transform;
-            ((Transform)sky[ii]).transform.parent = starfield.transform;
+            sky[ii] = Instantiate(starlet1, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity);
+            sky[ii].transform.parent = starfield.transform;
             ii++;
 
         }
@@ -70,8 +70,8 @@ public class sky2 : MonoBehaviour
         {
             ww = UnityEngine.Random.Range(0, Screen.width);
             hh = UnityEngine.Random.Range(0, Screen.height);
-            sky[ii] = Instantiate(starlet2, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity) as Transform;
-            ((Transform)sky[ii]).transform.parent = starfield.transform;
+            sky[ii] = Instantiate(starlet2, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity);
+            sky[ii].transform.parent = starfield.transform;
             ii++;
 
         }
@@ -79,8 +79,8 @@ public class sky2 : MonoBehaviour
         {
             ww = UnityEngine.Random.Range(0, Screen.width);
             hh = UnityEngine.Random.Range(0, Screen.height);
-            sky[ii] = Instantiate(starlet3, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity) as Transform;
-            ((Transform)sky[ii]).transform.parent = starfield.transform;
+            sky[ii] = Instantiate(starlet3, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity);
+            sky[ii].transform.parent = starfield.transform;
             ii++;
 
         }
@@ -88,8 +88,8 @@ public class sky2 : MonoBehaviour
         {
             ww = UnityEngine.Random.Range(0, Screen.width);
             hh = UnityEngine.Random.Range(0, Screen.height);
-            sky[ii] = Instantiate(starlet4, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity) as Transform;
-            ((Transform)sky[ii]).transform.parent = starfield.transform;
+            sky[ii] = Instantiate(starlet4, Camera.main.ScreenToWorldPoint(new Vector3(ww, hh, dist)), Quaternion.identity);
+            sky[ii].transform.parent = starfield.transform;
             ii++;
 
         }
