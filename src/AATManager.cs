@@ -88,8 +88,6 @@ public class AATManager : MonoBehaviour
     }
     public void OnObtainedAdRules(string fromTheServer)
     {
-        // Only the exact lowercase string "true" counts as having rules.
-        bool haveAdRules = fromTheServer == "true";
         Debug.Log("onObtainedAdRules event: " + fromTheServer);
     }
 

@@ -138,9 +138,6 @@ public class AchievementHandler : MonoBehaviour {
 				for (int i = 0; i < windows.Length; i++) {
 					if (windows [i] != null) {
 						if (i < Panda.Achievements.AchievementsController.Achievements.Length) {
-							int p = Panda.Achievements.AchievementsController.Achievements [i].CurrentStep;
-
-
 							windows [i].SetData (Panda.Achievements.AchievementsController.Achievements [i]);
 						}
 					}

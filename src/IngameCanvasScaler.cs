@@ -20,9 +20,6 @@ public class IngameCanvasScaler : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		float width = Screen.width;
-		float height = Screen.height;
-
 		portrait.SetActive(true);
 		// These references are read by GUIHandler.Start, so setting them in Awake makes them ready
 		// before that runs.

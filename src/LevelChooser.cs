@@ -35,8 +35,6 @@ public class LevelChooser : MonoBehaviour
 
     public void Refresh()
     {
-      
-        string _StringHey = "NaN";
     }
 
     /// <summary>

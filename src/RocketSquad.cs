@@ -63,8 +63,7 @@ public class RocketSquad : MonoBehaviour {
             Debug.Log("current map:" + currentMap);
             // The squad fires only if its maps flags share a bit with currentMap; otherwise this
             // chance is lost.
-            bool fg = ((int)squads[squadNumber % squads.Length].maps & currentMap) != 0;
-            if (fg) {
+            if (((int)squads[squadNumber % squads.Length].maps & currentMap) != 0) {
                 StartSquad(squadNumber % squads.Length);
             }
 		}

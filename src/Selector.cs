@@ -120,10 +120,6 @@ public class Selector : MonoBehaviour
             _Pointer = _Interp - i;
 
             _Tiles[i].transform.localPosition = new Vector3( (i* _DistanceBetweenPanels)-_ScrollPointer, position.y, position.z);
-            float A = -(0.2f*Mathf.Pow(_Pointer, 2)) + 1f;
-            if (A < 0.3f)
-                A = 0;
-
             // Darkens tiles by their distance from the centre: 0 at the centre, 0.7 one tile away,
             // full black about 1.2 tiles out.
             float Black = 0.7f * Mathf.Pow(_Pointer,2);

@@ -46,8 +46,7 @@ public class SlidableWindow : MonoBehaviour {
 			pointerEventData.position = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 			List <RaycastResult> raycastResultList = new List <RaycastResult>();
 			EventSystem.current.RaycastAll(pointerEventData, raycastResultList);
-			int rayCastResultCount = raycastResultList.Count;
-			if(rayCastResultCount == 0){
+			if(raycastResultList.Count == 0){
 				Hide();
 			}
 		}

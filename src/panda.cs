@@ -638,7 +638,6 @@ public class panda : MonoBehaviour {
             Instantiate(satelite, newPos, Quaternion.identity);
         } else {
             var sc1 = Instantiate(sateliteCounterPrefab, newPos, Quaternion.identity);
-            Vector3 newPos_Second = newPos;
             var sc2 = Instantiate(sateliteCounterPrefab, newPos, Quaternion.identity);
             sc1.GetComponent<SateliteCounter>().SetAsParent();
             sc2.GetComponent<SateliteCounter>().SetOrientation(randomOrientation);
@@ -904,7 +903,6 @@ public class panda : MonoBehaviour {
         bool fadeOut = false;
         bool isNotFinishedYet = true;
         alertColor = alert.GetComponent<Renderer>().material.color;
-        float st = Time.time;
         alert.GetComponent<AnimateText>().StartAnim();
         while (isNotFinishedYet) {
             ct += 0.05f;
@@ -913,7 +911,6 @@ public class panda : MonoBehaviour {
                 if (ct >= 1f) {
                     alert.GetComponent<AudioSource>().Play();
                     fadeOut = true;
-                    st = Time.time;
                     ct = 0;
                 }
             }
@@ -931,7 +928,6 @@ public class panda : MonoBehaviour {
         bool fadeOut = false;
         bool isNotFinishedYet = true;
         comboAlertColor = comboAlert.GetComponent<Renderer>().material.color;
-        float st = Time.time;
         comboAlert.text = "+ " + (comboPoints / 10 * 10);
         isCombo = false;
         comboPoints = 0;
@@ -942,7 +938,6 @@ public class panda : MonoBehaviour {
                 comboAlert.GetComponent<Renderer>().material.color = new Color(comboAlertColor.r, comboAlertColor.g, comboAlertColor.b, Mathf.Lerp(0f, 1f, ct));
                 if (ct >= 1f) {
                     fadeOut = true;
-                    st = Time.time;
                     ct = 0;
                 }
             }
@@ -962,8 +957,7 @@ public class panda : MonoBehaviour {
 
         // This only matches when pointsMod is a whole number, within the drift of adding 0.2.
         if (Mathf.Abs(pointsMod - Mathf.Round(pointsMod)) < 0.01f) {
-            double _pm = Mathf.RoundToInt(pointsMod);
-            alert.text = "COMBO X" + _pm;
+            alert.text = "COMBO X" + Mathf.RoundToInt(pointsMod);
             if (!IsInvoking("PointsMultiAlert")) {
                 StartCoroutine("PointsMultiAlert");
             }
@@ -985,8 +979,7 @@ public class panda : MonoBehaviour {
 
             if (!FLAG_LOST) {
                 pointsMod += 1;
-                double _pm = Mathf.FloorToInt(pointsMod);
-                alert.text = "COMBO X" + _pm;
+                alert.text = "COMBO X" + Mathf.FloorToInt(pointsMod);
             } else {
                 alert.text = "SHIELD LOST";
                 FLAG_LOST = false;
@@ -1052,8 +1045,7 @@ public class panda : MonoBehaviour {
                 newStar.GetComponent<StarAnimate>().initialScale = new Vector3(1.4f, 1.4f, 1f);
             } else {
                 newStar.GetComponent<StarAnimate>().initialScale = new Vector3(2.1f, 2.1f, 1f);
-                var sr = newStar.GetComponent<SpriteRenderer>();
-                sr.sortingOrder++;
+                newStar.GetComponent<SpriteRenderer>().sortingOrder++;
             }
             this._lastStar = new Vector2(row, column);
             m_s_starsCounter++;
@@ -1070,13 +1062,6 @@ public class panda : MonoBehaviour {
         // The star's world position is mapped back to its grid cell. A star whose centre sits
         // outside the grid throws here.
         this.isStarPosition[c_row, c_column] = true;
-        int total = 0;
-
-        foreach(bool val in isStarPosition) {
-            if(val) {
-                total++;
-            }
-        }
         // starsLeft is reset from the live scene count, which still includes the star that is
         // being destroyed this frame.
         starsLeft = GameObject.FindGameObjectsWithTag("star").Length;
@@ -1087,15 +1072,13 @@ public class panda : MonoBehaviour {
     }
 
     public int RandomPosX() {
-        int x = UnityEngine.Random.Range(10, Screen.width - 10);
-        return x;
+        return UnityEngine.Random.Range(10, Screen.width - 10);
     }
 
     public int RandomPosY() {
         // The Y range is the bottom 88% of the sky area, measured up from heightOffset, in screen
         // pixels.
-        int y = _drawSkyScript.heightOffset + UnityEngine.Random.Range(10, (int)(_drawSkyScript.availableHeight * 0.88f));
-        return y;
+        return _drawSkyScript.heightOffset + UnityEngine.Random.Range(10, (int)(_drawSkyScript.availableHeight * 0.88f));
     }
     public int rocketsOnLevel;
     public void SwitchGodmode() {

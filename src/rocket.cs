@@ -481,24 +481,20 @@ public class rocket : MonoBehaviour {
 
     public int RandomPosX() {
         // Keeps random X within the left 80% of the screen, at least 10 px from the left edge.
-        int rV = (int)(Random.Range(10, (Screen.width - 10) * 0.8f));
-        return rV;
+        return (int)Random.Range(10, (Screen.width - 10) * 0.8f);
     }
 
     public int RandomPosY() {
         // Y falls in the sky band above heightOffset, 10 px in from the bottom and 150 px in from
         // the top.
-        int rV = _drawSkyScript.heightOffset + Random.Range(10, (_drawSkyScript.availableHeight - 10 - 140));
-        return rV;
+        return _drawSkyScript.heightOffset + Random.Range(10, (_drawSkyScript.availableHeight - 10 - 140));
     }
 
     public int ClampPosX(float x) {
-        int rV = (int)(Mathf.Lerp(10, (Screen.width - 10), x));
-        return rV;
+        return (int)Mathf.Lerp(10, (Screen.width - 10), x);
     }
 
     public int ClampPosY(float y) {
-        int rV = _drawSkyScript.heightOffset + (int)(Mathf.Lerp(10, (Screen.height - 10 - 140), y));
-        return rV;
+        return _drawSkyScript.heightOffset + (int)Mathf.Lerp(10, (Screen.height - 10 - 140), y);
     }
 }

@@ -29,17 +29,16 @@ public class sky2 : MonoBehaviour
     }
     void FixedUpdate()
     {
-        Transform[] positions = sky;
         for (int t = 0; t < starsCnt; t++)
         {
             iter = (iter++)%4;
             // Each star gets a new random speed between 0.1 and 0.6 on every step, so the drift is
             // uneven.
             ratio = UnityEngine.Random.Range(0.1f, 0.6f);
-            positions[t].Translate(Vector3.up * ratio * Time.deltaTime,Space.Self);
+            sky[t].Translate(Vector3.up * ratio * Time.deltaTime,Space.Self);
             // Stars above world y 9 wrap to y -9, keeping their x and z.
-            if (positions[t].position.y > 9)
-                positions[t].position = new Vector3(positions[t].position.x, -9, positions[t].position.z);
+            if (sky[t].position.y > 9)
+                sky[t].position = new Vector3(sky[t].position.x, -9, sky[t].position.z);
         }
 
     }

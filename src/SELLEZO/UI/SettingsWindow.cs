@@ -97,8 +97,7 @@ namespace SELLEZO.UI
             // Clears the level records hi_lvl_0 through hi_lvl_100, inclusive.
             for (int i = 0; i <= 100; i ++)
             {
-                string _StringKey = "hi_lvl_" + i;
-                PlayerPrefs.DeleteKey(_StringKey);
+                PlayerPrefs.DeleteKey("hi_lvl_" + i);
                
             }
 

@@ -392,7 +392,7 @@ namespace Utility.DevConsole
                 line.transform.SetParent(_ScrollView.content);
                 line.gameObject.SetActive(true);
                 line.rectTransform.localScale = Vector3.one;
-                line.name = string.Format("Line");
+                line.name = "Line";
             }
             line.color = color;
             line.text = text;
