@@ -23,7 +23,7 @@ public class AlternativeSelector : MonoBehaviour {
     int starsCount;
     [SerializeField]
     Text pandaName;
-    public LevelChooser.ArenaEntry SelectedArea
+    public LevelChooser.ArenaEntry SelectedArena
     {
         get
         {

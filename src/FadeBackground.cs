@@ -18,21 +18,21 @@ public class FadeBackground : MonoBehaviour {
 	
 	public void LoadLevel (string level) {
 		
-		// Once a fade-out starts, later calls are ignored; flag is never cleared.
-		if ( flag )
+		// Once a fade-out starts, later calls are ignored; fadingOut is never cleared.
+		if ( fadingOut )
 			return;
 		
 		// Stops a running fade-in so it can't fight FadeOut over mask.color.
 		StopAllCoroutines();
 		this.level = level;
-		flag = true;
+		fadingOut = true;
 		
 		StartCoroutine( FadeOut() );
 		
 	}
 	
 	string level;
-	bool flag;
+	bool fadingOut;
 	
 	IEnumerator FadeIn () {
 		

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class HiscoreWindow : MonoBehaviour
 {
 	public bool show;
-	string inputField;
+	string playerName;
 	public int points;
 
 	// Use this for initialization
@@ -26,7 +26,7 @@ public class HiscoreWindow : MonoBehaviour
 		{
 			transform.localPosition = new Vector3( 0, Mathf.Lerp( transform.localPosition.y, 0, 0.15f ) );
 
-			inputField = GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text;
+			playerName = GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text;
 		}
 		else
 		{
@@ -41,17 +41,17 @@ public class HiscoreWindow : MonoBehaviour
 	
 	public void Validate()
 	{
-		inputField = GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text;
+		playerName = GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text;
 		// Names are cut to 20 characters and the cut name is written back to the field before it
 		// is checked.
-		if ( inputField.Length > 20 )
+		if ( playerName.Length > 20 )
 		{
-			inputField = inputField.Remove( 20 );
+			playerName = playerName.Remove( 20 );
 		}
-		GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text = inputField;
-		bool correct = inputField.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
+		GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text = playerName;
+		bool correct = playerName.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
 		// Validate needs more than 3 characters, but Send itself accepts 2 or more.
-		if ( correct && inputField.Length > 3 )
+		if ( correct && playerName.Length > 3 )
 		{
 			Send();
 		}
@@ -59,18 +59,18 @@ public class HiscoreWindow : MonoBehaviour
 
 	public bool Check()
 	{
-		bool correct = inputField.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
+		bool correct = playerName.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
 		// Passes with 2 or more letters or digits; an empty name passes the All check but fails
 		// the length check.
-		return inputField.Length > 1 && correct;
+		return playerName.Length > 1 && correct;
 	}
 
 	public void Send()
 	{
-		bool correct = inputField.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
-		if ( correct && inputField.Length > 1 )
+		bool correct = playerName.ToCharArray().All(c => char.IsLetter(c) || char.IsNumber(c));
+		if ( correct && playerName.Length > 1 )
 		{
-			hiscore.AddScore( inputField, points );
+			hiscore.AddScore( playerName, points );
 			show = false;
 		}
 
@@ -81,7 +81,7 @@ public class HiscoreWindow : MonoBehaviour
 			GameObject.Find( "PlayerNameInputField" ).GetComponent<InputField>().text = "only alphanumeric characters!";
 		}
 
-		if ( inputField.Length <= 1 )
+		if ( playerName.Length <= 1 )
 		{
 		}
 	}

@@ -60,7 +60,7 @@ public class Selector : MonoBehaviour
 
     void Start ()
     {
-        //Initialize varworkables
+        //Initialize variables
         _InitialDistanceBetweenPanels = _DistanceBetweenPanels;
         _PreviousMousePosition = Input.mousePosition;
          _InitialX = transform.position.x;

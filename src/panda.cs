@@ -411,7 +411,7 @@ public class panda : MonoBehaviour {
             }
             Destroy(laser);
         } else {
-            _LFLAG = true;
+            burnedByLaser = true;
             Death();
         }
     }
@@ -529,9 +529,9 @@ public class panda : MonoBehaviour {
             rndX = RandomPosX();
             rndY = RandomPosY();
 
-            var _p = Camera.main.ScreenToWorldPoint(new Vector2(rndX, rndY));
-            rndX = _p.x;
-            rndY = _p.y;
+            var point = Camera.main.ScreenToWorldPoint(new Vector2(rndX, rndY));
+            rndX = point.x;
+            rndY = point.y;
 
             overlapOverflow--;
             foreach (Collider2D _collider in GameObject.Find("PandaDatabase").GetComponent<PandaDatabase>().GetMapData()) {
@@ -549,9 +549,9 @@ public class panda : MonoBehaviour {
 
                     // A new random point, in world units like the one tested. If an overlap happens
                     // on the final attempt, the loop exits and this point is what gets returned.
-                    var _q = Camera.main.ScreenToWorldPoint(new Vector2(RandomPosX(), RandomPosY()));
-                    rndX = _q.x;
-                    rndY = _q.y;
+                    var nextPoint = Camera.main.ScreenToWorldPoint(new Vector2(RandomPosX(), RandomPosY()));
+                    rndX = nextPoint.x;
+                    rndY = nextPoint.y;
                 }
             }
             Debug.Log("overlap overflow" + overlapOverflow + "at " + rndX + " : " + rndY);
@@ -669,9 +669,9 @@ public class panda : MonoBehaviour {
         if (godModeTimer > 0) {
             return;
         }
-        // A null collision with _LFLAG set only ever comes from a laser burn. A shield soaks it
-        // here without destroying anything.
-        if (shielded && col == null && _LFLAG) {
+        // A null collision with burnedByLaser set only ever comes from a laser burn. A shield soaks
+        // it here without destroying anything.
+        if (shielded && col == null && burnedByLaser) {
             ShieldLost();
             return;
         }
@@ -685,7 +685,7 @@ public class panda : MonoBehaviour {
             return;
         }
 		
-		if (col == null && !_LFLAG)
+		if (col == null && !burnedByLaser)
 		{
 			Debug.Log("Null death!");
 			return;
@@ -1119,7 +1119,7 @@ public class panda : MonoBehaviour {
 	/// FLAGS
 	/// </summary>
 	public bool bossActive;
-    bool _LFLAG;
+    bool burnedByLaser;
     int currentMap;
     public float playTime;
     float distance = 0f;

@@ -53,11 +53,10 @@ public class test1 : MonoBehaviour
 
     public void UploadLeaderboard()
     {
-        // Int Range excludes the maximum, so scores are 1 to 9. This local hides the Value
-        // property.
-        int Value = UnityEngine.Random.Range(1, 10);
-        SteamManager.UploadLeaderboard(Value, () => {
-            Debug.Log("UPLOAD FINISHED " + Value);
+        // Int Range excludes the maximum, so scores are 1 to 9.
+        int score = UnityEngine.Random.Range(1, 10);
+        SteamManager.UploadLeaderboard(score, () => {
+            Debug.Log("UPLOAD FINISHED " + score);
         });
     }
 

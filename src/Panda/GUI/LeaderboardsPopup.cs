@@ -36,7 +36,7 @@ namespace Panda.GUI
             // This needs an AlternativeSelector in the scene. CurrentMapIndex must be set before
             // FindLeaderboard, because the board name is built from it.
             var select = FindObjectOfType<AlternativeSelector>();
-            string arenaName = select.SelectedArea.ArenaName;
+            string arenaName = select.SelectedArena.ArenaName;
             SteamManager.CurrentMapIndex = select.selectedArena;
             _Title.text = "LEADERBOARD\nOF\n<size=70><i>" + arenaName + "</i></size>";
 

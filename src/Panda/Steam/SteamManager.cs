@@ -21,9 +21,9 @@ namespace Panda.Steam
         private static CallResult<LeaderboardFindResult_t> OnLeaderboardFindResultCallResult;
 
         private static UnityAction<string, bool> OnDownloadLeaderboard;
-        private static UnityAction OnUploadLevelboard;
-        private static UnityAction OnFindOrCreateLevelboard;
-        private static UnityAction OnFindOrCreateLevelboardError;
+        private static UnityAction OnUploadLeaderboard;
+        private static UnityAction OnFindOrCreateLeaderboard;
+        private static UnityAction OnFindOrCreateLeaderboardError;
 
         public static bool Initialized;
 
@@ -72,7 +72,7 @@ namespace Panda.Steam
         public static void UploadLeaderboard(int score, UnityAction onUploadLeaderboard)
         {
             Debug.Log("CUR LEAD OK " + m_SteamLeaderboard.ToString());
-                OnUploadLevelboard = onUploadLeaderboard;
+                OnUploadLeaderboard = onUploadLeaderboard;
                 SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(m_SteamLeaderboard, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, null, 0);
                 OnLeaderboardScoreUploadedCallResult.Set(handle, OnLeaderboardScoreUploaded);
         }
@@ -85,10 +85,10 @@ namespace Panda.Steam
                 OnLeaderboardScoresDownloadedCallResult.Set(handle);
         }
 
-        public static void FindLeaderboard(UnityAction onFindOrCreateLevelboard, UnityAction onFindOrCreateLevelboardError)
+        public static void FindLeaderboard(UnityAction onFindOrCreateLeaderboard, UnityAction onFindOrCreateLeaderboardError)
         {
-            OnFindOrCreateLevelboard = onFindOrCreateLevelboard;
-            OnFindOrCreateLevelboardError = onFindOrCreateLevelboardError;            
+            OnFindOrCreateLeaderboard = onFindOrCreateLeaderboard;
+            OnFindOrCreateLeaderboardError = onFindOrCreateLeaderboardError;            
             // The board name is "LD" plus the map index, so index 3 gives "LD3". The board is
             // created if absent, and sorting descending puts higher scores first.
             SteamAPICall_t handle = SteamUserStats.FindOrCreateLeaderboard("LD" + CurrentMapIndex, ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric);
@@ -120,9 +120,9 @@ namespace Panda.Steam
                 "\nm_nGlobalRankPrevious " + pCallback.m_nGlobalRankPrevious +
                 "\nm_nGlobalRankNew " + pCallback.m_nGlobalRankNew);
 
-            if (OnUploadLevelboard != null)
+            if (OnUploadLeaderboard != null)
             {
-                OnUploadLevelboard();
+                OnUploadLeaderboard();
             }
         }
 
@@ -146,9 +146,9 @@ namespace Panda.Steam
             string final = string.Empty;
             for (int j = 0; j < array.Length; j++)
             {
-                var pri = SteamFriends.GetFriendPersonaName(array[j].m_steamIDUser);
+                var personaName = SteamFriends.GetFriendPersonaName(array[j].m_steamIDUser);
 
-                final = final + pri + "#" + array[j].m_nScore + ";";
+                final = final + personaName + "#" + array[j].m_nScore + ";";
 
             }
 
@@ -174,24 +174,24 @@ namespace Panda.Steam
                 {
                     Debug.Log("m_SteamLeaderboard IS OK");
                     m_SteamLeaderboard = pCallback.m_hSteamLeaderboard;
-                    if (OnFindOrCreateLevelboard != null)
+                    if (OnFindOrCreateLeaderboard != null)
                     {
-                        OnFindOrCreateLevelboard();
+                        OnFindOrCreateLeaderboard();
                     }
                 }
                 else
                 {
-                    if (OnFindOrCreateLevelboardError != null)
+                    if (OnFindOrCreateLeaderboardError != null)
                     {
-                        OnFindOrCreateLevelboardError();
+                        OnFindOrCreateLeaderboardError();
                     }
                 }
             }
             else
             {
-                if (OnFindOrCreateLevelboardError != null)
+                if (OnFindOrCreateLeaderboardError != null)
                 {
-                    OnFindOrCreateLevelboardError();
+                    OnFindOrCreateLeaderboardError();
                 }
             }
         }

@@ -104,12 +104,12 @@ namespace SELLEZO.UI
             // Clears the numbered val_ and hi_ keys 1..10.
             for (int i = 1; i <= 10; i ++)
             {
-                string _val_lastnick = "val_" + i;
-                string _hi_ = "hi_" + i;
-                if (PlayerPrefs.HasKey(_val_lastnick))
-                    PlayerPrefs.DeleteKey(_val_lastnick);
-                if (PlayerPrefs.HasKey(_hi_))
-                    PlayerPrefs.DeleteKey(_hi_);
+                string scoreKey = "val_" + i;
+                string nameKey = "hi_" + i;
+                if (PlayerPrefs.HasKey(scoreKey))
+                    PlayerPrefs.DeleteKey(scoreKey);
+                if (PlayerPrefs.HasKey(nameKey))
+                    PlayerPrefs.DeleteKey(nameKey);
 
 
             }
