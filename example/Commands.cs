@@ -1,4 +1,4 @@
-// The start's commands (PLAN.md): frames, input, clicks, typing and `show`, one a line.
+// The start's commands (see README): frames, input, clicks, typing and `show`, one a line.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -39,7 +39,7 @@ public class meteorite : MonoBehaviour
 
 		gameObject.name = "meteorite";
 		slowmo = GameObject.Find("slowmo").GetComponent<slowmo>();
-		if(GameObject.Find("panda") == false){
+		if(!GameObject.Find("panda")){
 			Destroy(gameObject);
 			return;
 		}

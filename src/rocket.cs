@@ -131,7 +131,7 @@ public class rocket : MonoBehaviour {
             case 7:
                 rotation = 45 + angleOfDiagonal;
                 _startPosX = Screen.width + rocketWidth * 2;
-                _startPosY = _drawSkyScript.heightOffset; ;
+                _startPosY = _drawSkyScript.heightOffset;
                 shiftNeeded = true;
                 break;
             case 8:
@@ -289,7 +289,7 @@ public class rocket : MonoBehaviour {
                 case 7:
                     rotation = 45 + angleOfDiagonal;
                     _startPosX = Screen.width + rocketWidth * 2;
-                    _startPosY = _drawSkyScript.heightOffset; ;
+                    _startPosY = _drawSkyScript.heightOffset;
                     shiftNeeded = true;
                     break;
                 case 8:
