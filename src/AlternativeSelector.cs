@@ -145,7 +145,7 @@ public class AlternativeSelector : MonoBehaviour {
             arenaLock.SetActive(true);
             isArenaValid = false;
             arenaLockText.text = "EARN \n" + arenaEntries[selectedArena].minimumPoints + " pts \n on prev";
-            levelProgressSlider.transform.gameObject.SetActive(true);
+            levelProgressSlider.gameObject.SetActive(true);
             // This also stops the button flash and any earlier slide.
             StopAllCoroutines();
             StartCoroutine(Slide());
@@ -156,7 +156,7 @@ public class AlternativeSelector : MonoBehaviour {
             isArenaValid = true;
             arenaLockText.text = string.Empty;
             arenaLock.SetActive(false);
-                levelProgressSlider.transform.gameObject.SetActive(false);
+                levelProgressSlider.gameObject.SetActive(false);
             
         }
         SaveData();
